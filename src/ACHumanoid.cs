@@ -304,6 +304,7 @@ public class ACHumanoid : MonoBehaviour {
 		// The trigger stays on for 0.55 s. Sword clears its hit list when it sees the trigger turn
 		// off.
 		this.AttackCollider.enabled = true;
+		this.AttackCollider1.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack1 = false;		
@@ -317,6 +318,7 @@ public class ACHumanoid : MonoBehaviour {
 		this.Attack2 = true;		
 		this.A.SetBool("Attack2",true);
 		this.AttackCollider.enabled = true;
+		this.AttackCollider2.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack2 = false;
@@ -330,6 +332,7 @@ public class ACHumanoid : MonoBehaviour {
 		this.Attack3 = true;		
 		this.A.SetBool("Attack3",true);
 		this.AttackCollider.enabled = true;
+		this.AttackCollider3.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack3 = false;		
@@ -343,6 +346,7 @@ public class ACHumanoid : MonoBehaviour {
 		this.Attack4 = true;		
 		this.A.SetBool("Attack4",true);
 		this.AttackCollider.enabled = true;
+		this.AttackCollider4.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack4 = false;		
