@@ -273,6 +273,7 @@ public class ACHumanoid : MonoBehaviour {
 	 * Corrotina que implementa as animacoes de 'Climbing'
 	 */
 	private IEnumerator Climb(GameObject col){
+		this.Climbing = true;
 		Vector3 newPos = this.gameObject.transform.position;
 		// The body is placed 0.3 below the collider's position.y plus its localScale.y. The three
 		// 0.3 steps after it then lift it by 0.9 in total over 0.75 s.
@@ -293,6 +294,7 @@ public class ACHumanoid : MonoBehaviour {
 		this.gameObject.transform.Translate(Vector3.up*0.3f);
 		yield return new WaitForSeconds(0.25f);
 		this.gameObject.rigidbody.useGravity = true;
+		this.Climbing = false;
 	}
 
 	/**
