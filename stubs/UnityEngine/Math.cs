@@ -76,17 +76,8 @@ namespace UnityEngine {
 		}
 	}
 
+	// Nothing is drawn, so only the alpha that the scripts set is kept.
 	public struct Color {
-		public float r;
-		public float g;
-		public float b;
 		public float a;
-
-		public Color(float r, float g, float b, float a) {
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
 	}
 }

@@ -32,7 +32,7 @@ namespace UnityEngine {
 	}
 
 	public class Material {
-		public Color color = new Color(1, 1, 1, 1);
+		public Color color = new Color { a = 1 };
 	}
 
 	// Nothing is drawn; the renderer only holds its material.
