@@ -142,6 +142,7 @@ public class Scene {
 	private string Status() {
 		GameObject player = this.Objects["Player"];
 		ACHumanoid humanoid = player.GetComponent<ACHumanoid>();
+		// The last four flags are also the names of the attack volumes.
 		string[] flags = { "Jumping", "StartJumping", "FastJumping", "Climbing", "Attack1", "Attack2", "Attack3", "Attack4" };
 		string line = string.Format(CultureInfo.InvariantCulture, "t={0:F2} pos={1} vel={2} flags=[{3}] sword={4} volumes=[{5}]",
 			Time.time, player.transform.position, player.rigidbody.velocity,
