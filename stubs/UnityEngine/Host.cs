@@ -22,6 +22,7 @@ namespace UnityEngine {
 			objects.Clear();
 			routines.Clear();
 			Time.now = 0;
+			// Touches reported before the first frame act over the engine's fixed step of 0.02 s.
 			Time.deltaTime = 0.02f;
 			Input.held.Clear();
 		}

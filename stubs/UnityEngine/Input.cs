@@ -32,8 +32,7 @@ namespace UnityEngine {
 		// Kept in double, so the sum of many frames stays exact enough for the waits.
 		internal static double now;
 
-		// Touches reported before the first frame act over the engine's fixed step of 0.02 s.
-		public static float deltaTime { get; internal set; } = 0.02f;
+		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)now; } }
 	}
 }
