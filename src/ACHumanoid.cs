@@ -146,18 +146,18 @@ public class ACHumanoid : MonoBehaviour {
 			// A new attack starts only after the previous one's 0.55 s coroutine has cleared its
 			// flag.
 			if(!this.Attack1 && !this.Attack2 && !this.Attack3 && !this.Attack4){
-				// Whichever axis is pushed further decides the direction. An axis must exceed
-				// AttackAxisSensibility, so at the default 1.0 a value of exactly 1 does not
+				// Whichever axis is pushed further decides the direction. An axis must reach
+				// AttackAxisSensibility, so at the default 1.0 the stick must be pushed fully to
 				// trigger an attack.
 				if(Mathf.Abs(Input.GetAxisRaw("Horiziontal2")) > Mathf.Abs(Input.GetAxisRaw("Vertical2"))){
-					if(Input.GetAxisRaw("Horiziontal2") < -this.AttackAxisSensibility){
+					if(Input.GetAxisRaw("Horiziontal2") <= -this.AttackAxisSensibility){
 						StartCoroutine(Attack1Animation());
-					}else if(Input.GetAxisRaw("Horiziontal2") > this.AttackAxisSensibility){
+					}else if(Input.GetAxisRaw("Horiziontal2") >= this.AttackAxisSensibility){
 						StartCoroutine(Attack2Animation());
 					}
-				}else if(Input.GetAxisRaw("Vertical2") > this.AttackAxisSensibility){
+				}else if(Input.GetAxisRaw("Vertical2") >= this.AttackAxisSensibility){
 					StartCoroutine(Attack3Animation());
-				}else if(Input.GetAxisRaw("Vertical2") < -this.AttackAxisSensibility){
+				}else if(Input.GetAxisRaw("Vertical2") <= -this.AttackAxisSensibility){
 					StartCoroutine(Attack4Animation());
 				}
 			}

@@ -107,10 +107,10 @@ public class JobTests {
 	}
 
 	[Theory]
-	[InlineData("Fire1 Horiziontal2=-2", "Attack1")]
-	[InlineData("Fire1 Horiziontal2=2", "Attack2")]
-	[InlineData("Fire1=0.4 Horiziontal2=-1.5 Vertical2=2", "Attack3")]
-	[InlineData("Fire1 Vertical2=-2", "Attack4")]
+	[InlineData("Fire1 Horiziontal2=-1", "Attack1")]
+	[InlineData("Fire1 Horiziontal2=1", "Attack2")]
+	[InlineData("Fire1=0.4 Horiziontal2=-0.5 Vertical2=1", "Attack3")]
+	[InlineData("Fire1 Vertical2=-1", "Attack4")]
 	public void AttackIsPickedByTheLargerAxisWithTheSwordOnForFiftyFiveHundredths(string line, string attack) {
 		this.Play(line + "\nx27");
 		Assert.True((bool)typeof(ACHumanoid).GetField(attack).GetValue(this.Player));
@@ -121,11 +121,11 @@ public class JobTests {
 	}
 
 	[Theory]
-	[InlineData("Fire1 Horiziontal2=-1")]
-	[InlineData("Fire1 Vertical2=1")]
-	[InlineData("Fire1=0.3 Horiziontal2=-2")]
-	[InlineData("Fire1 Horiziontal2=-2\nFire1 Horiziontal2=2")]
-	public void NoAttackAtTheThresholdsNorWhileOneRuns(string lines) {
+	[InlineData("Fire1 Horiziontal2=-0.9")]
+	[InlineData("Fire1 Vertical2=0.9")]
+	[InlineData("Fire1=0.3 Horiziontal2=-1")]
+	[InlineData("Fire1 Horiziontal2=-1\nFire1 Horiziontal2=1")]
+	public void NoAttackShortOfTheThresholdsNorWhileOneRuns(string lines) {
 		this.Play(lines);
 		Assert.False(this.Player.Attack2 || this.Player.Attack3 || this.Player.Attack4);
 		Assert.Equal(lines.Contains('\n'), this.Player.Attack1);
@@ -133,24 +133,24 @@ public class JobTests {
 
 	[Fact]
 	public void SwordHitsEachCubeOncePerSwingAndPushesItAway() {
-		this.Play("Fire1 Horiziontal2=-2\nSword+Cube1");
+		this.Play("Fire1 Horiziontal2=-1\nSword+Cube1");
 		Assert.Equal(0.5, this.Cube("Cube1").LifeCurrent, 0.01);
 		Assert.Equal("(3.33, 0.00, 2.22)", this.O("Cube1").rigidbody.velocity.ToString());
 		this.Play("Sword-Cube1\nSword+Cube1\nSword-Cube1 x30");
 		float life = this.Cube("Cube1").LifeCurrent;
 		Assert.Equal(0.7, life, 0.02);
-		this.Play("Fire1 Horiziontal2=2\nSword+Cube1");
+		this.Play("Fire1 Horiziontal2=1\nSword+Cube1");
 		Assert.Equal(life - 2, this.Cube("Cube1").LifeCurrent, 0.02);
 	}
 
 	[Fact]
 	public void AttackVolumeHitsOncePerActivationAndSwitchesOffAfterTwoTenths() {
-		this.Play("Fire1 Horiziontal2=-2\nAttack1+Cube2\nAttack1-Cube2\nAttack1+Cube2");
+		this.Play("Fire1 Horiziontal2=-1\nAttack1+Cube2\nAttack1-Cube2\nAttack1+Cube2");
 		Assert.Equal(0.5, this.Cube("Cube2").LifeCurrent, 0.02);
 		Assert.True(this.O("Attack1").activeSelf);
 		this.Play("x8");
 		Assert.False(this.O("Attack1").activeSelf);
-		this.Play("x20\nFire1 Horiziontal2=-2\nAttack1+Cube2");
+		this.Play("x20\nFire1 Horiziontal2=-1\nAttack1+Cube2");
 		Assert.True(this.Cube("Cube2").LifeCurrent < 0);
 	}
 
@@ -159,7 +159,7 @@ public class JobTests {
 	[InlineData("Attack1")]
 	public void OnlyLayers8And13TakeHits(string volume) {
 		this.O("Cube1").layer = 8;
-		this.Play("Fire1 Horiziontal2=-2\n" + volume + "+Cube1 " + volume + "+Player");
+		this.Play("Fire1 Horiziontal2=-1\n" + volume + "+Cube1 " + volume + "+Player");
 		Assert.Equal(0.5, this.Cube("Cube1").LifeCurrent, 0.01);
 		Assert.Equal(Vector3.zero.ToString(), this.O("Player").rigidbody.velocity.ToString());
 	}
