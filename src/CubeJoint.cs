@@ -69,6 +69,8 @@ public class CubeJoint : MonoBehaviour {
 		}else if(this.LifeCurrent < this.LifeTotal/10f){
 			this.isJointActive = true;
 			this.isFullLife = false;
+		}else if(this.LifeCurrent < this.LifeTotal){
+			this.isFullLife = false;
 		}
 		
 		if(F && P){

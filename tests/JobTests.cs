@@ -182,6 +182,14 @@ public class JobTests {
 		this.Play("x10");
 		Assert.Equal(1, this.Cube("Cube2").LifeCurrent);
 		Assert.Equal(1.06, this.Cube("Cube1").LifeCurrent, 0.001);
+		// Cube1 full again, then hit while Root heals: it is full no more, so Cube2 stops healing.
+		this.Cube("Cube1").LifeCurrent = 2.5f;
+		this.Play("");
+		this.Cube("Root").LifeCurrent = 3;
+		this.Cube("Cube1").LifeCurrent = 0.5f;
+		float life = this.Cube("Cube2").LifeCurrent;
+		this.Play("x10");
+		Assert.Equal(life, this.Cube("Cube2").LifeCurrent);
 	}
 
 	[Fact]
