@@ -19,7 +19,7 @@ public class EntityManager : MonoBehaviour {
 			CubeJoint tempScript = temp.GetComponent<CubeJoint>();
 			
 			// Dividing by 100f avoids integer division. With TotalLife 100 and a part share of
-			// 0.25, the part gets 25 life.
+			// 25, the part gets 25 life.
 			float TempLife = this.TotalLife/100f*tempScript.LifePercentualOfTotal;
 			tempScript.LifeTotal = TempLife;
 			tempScript.LifeCurrent = TempLife;
