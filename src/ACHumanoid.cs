@@ -10,7 +10,7 @@ using System.Collections.Generic;
 public class ACHumanoid : MonoBehaviour {
 
 	// VARIABLES
-	private Animator A;
+	private Animator animator;
 	/// <summary>
 	/// Layer-12 objects the body is touching. An empty list means airborne, so FixedUpdate and
 	/// OnCollisionExit both rely on it being kept exact.
@@ -44,11 +44,11 @@ public class ACHumanoid : MonoBehaviour {
 
 	// INITIALIZE METHOD
 	void Start () {
-		this.A = this.GetComponent<Animator>();
+		this.animator = this.GetComponent<Animator>();
 		// Layers 1 and 2 are given full weight so their animations play over the base layer from
 		// the start.
-		this.A.SetLayerWeight(1,1.0f);
-		this.A.SetLayerWeight(2,1.0f);
+		this.animator.SetLayerWeight(1,1.0f);
+		this.animator.SetLayerWeight(2,1.0f);
 		this.AttackCollider1.SetActive(false);
 		this.AttackCollider2.SetActive(false);
 		this.AttackCollider3.SetActive(false);
@@ -62,8 +62,8 @@ public class ACHumanoid : MonoBehaviour {
 		// before another jump is accepted.
 		this.TimerJump += Time.deltaTime;
 		
-		if (this.A){
-			AnimatorStateInfo currentBaseState = this.A.GetCurrentAnimatorStateInfo(0);
+		if (this.animator){
+			AnimatorStateInfo currentBaseState = this.animator.GetCurrentAnimatorStateInfo(0);
 			// Run2 and Idle take the same input. The only difference between them is the state
 			// name that gets matched.
 			if(currentBaseState.nameHash == Animator.StringToHash("Base Layer.Run2")){				
@@ -73,7 +73,7 @@ public class ACHumanoid : MonoBehaviour {
 				}
 				
 				Direction = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-				A.SetFloat("Magnitude", Direction.magnitude);				
+				animator.SetFloat("Magnitude", Direction.magnitude);				
 				if(Direction.magnitude > 0){	
 					this.gameObject.transform.LookAt(transform.position + Direction, Vector3.up);
 					// Moves along the new forward at Speed per second. At Speed 1.5 and 60 fps
@@ -89,7 +89,7 @@ public class ACHumanoid : MonoBehaviour {
 				}
 				
 				Direction = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-				A.SetFloat("Magnitude", Direction.magnitude);				
+				animator.SetFloat("Magnitude", Direction.magnitude);				
 				if(Direction.magnitude > 0){	
 					this.gameObject.transform.LookAt(transform.position + Direction, Vector3.up);
 					this.gameObject.transform.Translate(transform.forward*Time.deltaTime*Speed, Space.World);	
@@ -104,7 +104,7 @@ public class ACHumanoid : MonoBehaviour {
 				}		
 				
 				Direction = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-				A.SetFloat("Magnitude", Direction.magnitude);				
+				animator.SetFloat("Magnitude", Direction.magnitude);				
 				if(Direction.magnitude > 0){					
 					this.gameObject.transform.LookAt(transform.position + Direction, Vector3.up);
 					// In the air the player is steered by force instead of by translation, so the
@@ -115,7 +115,7 @@ public class ACHumanoid : MonoBehaviour {
 				
 			}else if(currentBaseState.nameHash == Animator.StringToHash("Base Layer.Jump")){
 				Direction = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-				A.SetFloat("Magnitude", Direction.magnitude);				
+				animator.SetFloat("Magnitude", Direction.magnitude);				
 				if(Direction.magnitude > 0){
 					this.gameObject.transform.LookAt(transform.position + Direction, Vector3.up);
 					this.gameObject.transform.Translate(transform.forward*Time.deltaTime*Speed, Space.World);	
@@ -231,14 +231,14 @@ public class ACHumanoid : MonoBehaviour {
 	
 	// ON JUMP METHOD (START Jump ANIMATION)
 	public void OnJump(){
-		this.A.SetBool("Jumping",true);
+		this.animator.SetBool("Jumping",true);
 		this.Jumping = true;
 	}
 	
 	// ON LAND METHOD (START Land ANIMATION)
 	public void OnLand(){
 		if(!this.StartJumping){
-			this.A.SetBool("Jumping",false);
+			this.animator.SetBool("Jumping",false);
 			this.Jumping = false;
 			this.FastJumping = false;
 		}
@@ -250,22 +250,22 @@ public class ACHumanoid : MonoBehaviour {
 	 * O movimento do jogador, durante o pulo, eh realizado no metodo FixedUpdate(), no bloco condicional 'if(this.isJumpMove)'
 	 */
 	private IEnumerator Jump(){
-		this.A.SetBool("StartJump",true);
+		this.animator.SetBool("StartJump",true);
 		this.StartJumping = true;
 		// The 0.1 s wind-up gives the StartJump animation time to play before the impulse is
 		// queued.
 		yield return new WaitForSeconds(0.1f);
-		this.A.SetBool("StartJump",false);
-		this.A.SetBool("Jumping", true);
+		this.animator.SetBool("StartJump",false);
+		this.animator.SetBool("Jumping", true);
 		this.Jumping = true;
 		this.StartJumping = false;
 		this.isJumpMove = true;
 	}
 
 	private IEnumerator FastFalling(){
-		this.A.SetBool("FastFalling",true);
+		this.animator.SetBool("FastFalling",true);
 		yield return new WaitForSeconds(0.4f);
-		this.A.SetBool("FastFalling",false);
+		this.animator.SetBool("FastFalling",false);
 		this.FastJumping = false;
 	}
 
@@ -283,11 +283,11 @@ public class ACHumanoid : MonoBehaviour {
 		// Gravity is turned off during the climb so the body does not fall between the steps. It
 		// comes back on at the end.
 		this.gameObject.rigidbody.useGravity = false;
-		this.A.SetBool("Climbing",true);
+		this.animator.SetBool("Climbing",true);
 		
 		this.gameObject.transform.Translate(Vector3.up*0.3f);
 		yield return new WaitForSeconds(0.25f);
-		this.A.SetBool("Climbing",false);
+		this.animator.SetBool("Climbing",false);
 		
 		this.gameObject.transform.Translate(Vector3.up*0.3f);
 		yield return new WaitForSeconds(0.25f);
@@ -302,7 +302,7 @@ public class ACHumanoid : MonoBehaviour {
 	 */
 	private IEnumerator Attack1Animation(){
 		this.Attack1 = true;		
-		this.A.SetBool("Attack1",true);
+		this.animator.SetBool("Attack1",true);
 		// The trigger stays on for 0.55 s. Sword clears its hit list when it sees the trigger turn
 		// off.
 		this.AttackCollider.enabled = true;
@@ -310,7 +310,7 @@ public class ACHumanoid : MonoBehaviour {
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack1 = false;		
-		this.A.SetBool("Attack1",false);		
+		this.animator.SetBool("Attack1",false);		
 	}
 
 	/**
@@ -318,13 +318,13 @@ public class ACHumanoid : MonoBehaviour {
 	 */
 	private IEnumerator Attack2Animation(){
 		this.Attack2 = true;		
-		this.A.SetBool("Attack2",true);
+		this.animator.SetBool("Attack2",true);
 		this.AttackCollider.enabled = true;
 		this.AttackCollider2.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack2 = false;
-		this.A.SetBool("Attack2",false);		
+		this.animator.SetBool("Attack2",false);		
 	}
 
 	/**
@@ -332,13 +332,13 @@ public class ACHumanoid : MonoBehaviour {
 	 */
 	private IEnumerator Attack3Animation(){
 		this.Attack3 = true;		
-		this.A.SetBool("Attack3",true);
+		this.animator.SetBool("Attack3",true);
 		this.AttackCollider.enabled = true;
 		this.AttackCollider3.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack3 = false;		
-		this.A.SetBool("Attack3",false);	
+		this.animator.SetBool("Attack3",false);	
 	}
 
 	/**
@@ -346,12 +346,12 @@ public class ACHumanoid : MonoBehaviour {
 	 */
 	private IEnumerator Attack4Animation(){
 		this.Attack4 = true;		
-		this.A.SetBool("Attack4",true);
+		this.animator.SetBool("Attack4",true);
 		this.AttackCollider.enabled = true;
 		this.AttackCollider4.SetActive(true);
 		yield return new WaitForSeconds(0.55f);
 		this.AttackCollider.enabled = false;
 		this.Attack4 = false;		
-		this.A.SetBool("Attack4",false);	
+		this.animator.SetBool("Attack4",false);	
 	}
 }
