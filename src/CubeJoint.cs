@@ -40,27 +40,27 @@ public class CubeJoint : MonoBehaviour {
 	
 	// Metodo que roda os calculos de vida e animacao a cada frame
 	void Update () {	
-		bool P = false;
-		bool F = false;		
+		bool isPActive = false;
+		bool isPFullLife = false;		
 		
 		foreach(CubeJoint temp in this.listScriptP){
 			if(temp.isJointActive){
-				P = true;
+				isPActive = true;
 				break;
 			}
 		}
 		
 		foreach(CubeJoint temp in this.listScriptP){
 			if(temp.isFullLife){
-				F = true;
+				isPFullLife = true;
 				break;
 			}
 		}
 		
 		// A root joint has no joint above it, so it always counts as connected and healed.
 		if(this.isRoot){
-			F = true;
-			P = true;
+			isPFullLife = true;
+			isPActive = true;
 		}
 			
 		if(this.LifeCurrent <= 0){
@@ -73,7 +73,7 @@ public class CubeJoint : MonoBehaviour {
 			this.isFullLife = false;
 		}
 		
-		if(F && P){
+		if(isPFullLife && isPActive){
 			if(this.LifeCurrent < this.LifeTotal){
 				// At LifeRegen 0.3 it heals 0.3 life per second. LifeCurrent can go slightly past
 				// LifeTotal.
