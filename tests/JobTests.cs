@@ -15,12 +15,12 @@ public class JobTests {
 		}
 	}
 
-	private GameObject O(string name) {
+	private GameObject Named(string name) {
 		return this.scene.Objects[name];
 	}
 
-	private ACHumanoid Player { get { return this.O("Player").GetComponent<ACHumanoid>(); } }
-	private CubeJoint Cube(string name) { return this.O(name).GetComponent<CubeJoint>(); }
+	private ACHumanoid Player { get { return this.Named("Player").GetComponent<ACHumanoid>(); } }
+	private CubeJoint Cube(string name) { return this.Named(name).GetComponent<CubeJoint>(); }
 
 	[Theory]
 	[InlineData("Idle")]
@@ -28,10 +28,10 @@ public class JobTests {
 	[InlineData("Jump")]
 	public void WalkingMovesAndTurnsAlongTheInput(string state) {
 		this.Play("@" + state + " Horizontal=3 Vertical=4 x10");
-		Transform body = this.O("Player").transform;
+		Transform body = this.Named("Player").transform;
 		Assert.Equal("(0.18, 1.00, 0.24)", body.position.ToString());
 		Assert.Equal("(0.60, 0.00, 0.80)", body.forward.ToString());
-		Assert.Equal(5, this.O("Player").GetComponent<Animator>().GetFloat("Magnitude"), 0.001);
+		Assert.Equal(5, this.Named("Player").GetComponent<Animator>().GetFloat("Magnitude"), 0.001);
 	}
 
 	[Fact]
@@ -42,9 +42,9 @@ public class JobTests {
 		Assert.True(this.Player.StartJumping);
 		this.Play("Horizontal=1");
 		Assert.False(this.Player.StartJumping);
-		Assert.Equal(Vector3.zero.ToString(), this.O("Player").rigidbody.velocity.ToString());
+		Assert.Equal(Vector3.zero.ToString(), this.Named("Player").rigidbody.velocity.ToString());
 		this.Play("Horizontal=1 x5");
-		Assert.Equal("(0.50, 5.00, 0.00)", this.O("Player").rigidbody.velocity.ToString());
+		Assert.Equal("(0.50, 5.00, 0.00)", this.Named("Player").rigidbody.velocity.ToString());
 	}
 
 	[Theory]
@@ -60,22 +60,22 @@ public class JobTests {
 	public void LeavingTheLastGroundSetsJumpingAndAContactBelowTheFeetLands() {
 		this.Play("Player+Floor Player+Wall\nPlayer-Floor");
 		Assert.True(this.Player.Jumping);
-		this.O("Player").rigidbody.velocity = new Vector3(0, -3, 0);
+		this.Named("Player").rigidbody.velocity = new Vector3(0, -3, 0);
 		this.Play("Player+Wall");
 		Assert.True(this.Player.Jumping);
 		this.Play("Player+Floor");
 		Assert.False(this.Player.Jumping);
-		Assert.Equal(Vector3.zero.ToString(), this.O("Player").rigidbody.velocity.ToString());
+		Assert.Equal(Vector3.zero.ToString(), this.Named("Player").rigidbody.velocity.ToString());
 	}
 
 	[Fact]
 	public void FastFallPassingSevenPlaysFastFallingOnLandingForFourTenths() {
-		this.O("Player").rigidbody.velocity = new Vector3(0, -7, 0);
+		this.Named("Player").rigidbody.velocity = new Vector3(0, -7, 0);
 		this.Play("@Falling");
 		Assert.False(this.Player.FastJumping);
 		this.Play("Horizontal=1 x2");
 		Assert.True(this.Player.FastJumping);
-		Animator animator = this.O("Player").GetComponent<Animator>();
+		Animator animator = this.Named("Player").GetComponent<Animator>();
 		this.Play("Player+Floor\nx18");
 		Assert.True(animator.GetBool("FastFalling"));
 		this.Play("x1");
@@ -84,15 +84,15 @@ public class JobTests {
 
 	[Fact]
 	public void ClimbLiftsOntoTheLedgeWithGravityOffAndHoldsBackJumps() {
-		Rigidbody body = this.O("Player").rigidbody;
+		Rigidbody body = this.Named("Player").rigidbody;
 		this.Play("Player+Ledge");
-		Assert.Equal(3.0f, this.O("Player").transform.position.y, 0.001);
+		Assert.Equal(3.0f, this.Named("Player").transform.position.y, 0.001);
 		Assert.False(body.useGravity);
 		this.Play("x29\nJump");
 		Assert.True(this.Player.Climbing);
 		Assert.False(this.Player.StartJumping);
 		this.Play("x8");
-		Assert.Equal(3.6f, this.O("Player").transform.position.y, 0.001);
+		Assert.Equal(3.6f, this.Named("Player").transform.position.y, 0.001);
 		Assert.True(body.useGravity);
 		Assert.False(this.Player.Climbing);
 		this.Play("x24\nJump");
@@ -103,7 +103,7 @@ public class JobTests {
 	public void ClimbStartsOnlyFromTheAir() {
 		this.Play("Player+Floor\nPlayer+Ledge");
 		Assert.False(this.Player.Climbing);
-		Assert.Equal(1.0f, this.O("Player").transform.position.y, 0.001);
+		Assert.Equal(1.0f, this.Named("Player").transform.position.y, 0.001);
 	}
 
 	[Theory]
@@ -114,10 +114,10 @@ public class JobTests {
 	public void AttackIsPickedByTheLargerAxisWithTheSwordOnForFiftyFiveHundredths(string line, string attack) {
 		this.Play(line + "\nx27");
 		Assert.True((bool)typeof(ACHumanoid).GetField(attack).GetValue(this.Player));
-		Assert.True(this.O("Sword").collider.enabled);
+		Assert.True(this.Named("Sword").collider.enabled);
 		this.Play("x1");
 		Assert.False((bool)typeof(ACHumanoid).GetField(attack).GetValue(this.Player));
-		Assert.False(this.O("Sword").collider.enabled);
+		Assert.False(this.Named("Sword").collider.enabled);
 	}
 
 	[Theory]
@@ -135,7 +135,7 @@ public class JobTests {
 	public void SwordHitsEachCubeOncePerSwingAndPushesItAway() {
 		this.Play("Fire1 Horiziontal2=-1\nSword+Cube1");
 		Assert.Equal(0.5, this.Cube("Cube1").LifeCurrent, 0.01);
-		Assert.Equal("(3.33, 0.00, 2.22)", this.O("Cube1").rigidbody.velocity.ToString());
+		Assert.Equal("(3.33, 0.00, 2.22)", this.Named("Cube1").rigidbody.velocity.ToString());
 		this.Play("Sword-Cube1\nSword+Cube1\nSword-Cube1 x30");
 		float life = this.Cube("Cube1").LifeCurrent;
 		Assert.Equal(0.7, life, 0.02);
@@ -147,9 +147,9 @@ public class JobTests {
 	public void AttackVolumeHitsOncePerActivationAndSwitchesOffAfterTwoTenths() {
 		this.Play("Fire1 Horiziontal2=-1\nAttack1+Cube2\nAttack1-Cube2\nAttack1+Cube2");
 		Assert.Equal(0.5, this.Cube("Cube2").LifeCurrent, 0.02);
-		Assert.True(this.O("Attack1").activeSelf);
+		Assert.True(this.Named("Attack1").activeSelf);
 		this.Play("x8");
-		Assert.False(this.O("Attack1").activeSelf);
+		Assert.False(this.Named("Attack1").activeSelf);
 		this.Play("x20\nFire1 Horiziontal2=-1\nAttack1+Cube2");
 		Assert.True(this.Cube("Cube2").LifeCurrent < 0);
 	}
@@ -158,10 +158,10 @@ public class JobTests {
 	[InlineData("Sword")]
 	[InlineData("Attack1")]
 	public void OnlyLayers8And13TakeHits(string volume) {
-		this.O("Cube1").layer = 8;
+		this.Named("Cube1").layer = 8;
 		this.Play("Fire1 Horiziontal2=-1\n" + volume + "+Cube1 " + volume + "+Player");
 		Assert.Equal(0.5, this.Cube("Cube1").LifeCurrent, 0.01);
-		Assert.Equal(Vector3.zero.ToString(), this.O("Player").rigidbody.velocity.ToString());
+		Assert.Equal(Vector3.zero.ToString(), this.Named("Player").rigidbody.velocity.ToString());
 	}
 
 	[Fact]
@@ -169,10 +169,10 @@ public class JobTests {
 		this.Cube("Cube1").LifeCurrent = -1;
 		this.Play("x2");
 		Assert.False(this.Cube("Cube1").isJointActive);
-		Assert.True(this.O("Cube1").rigidbody.useGravity);
+		Assert.True(this.Named("Cube1").rigidbody.useGravity);
 		this.Play("x170");
 		Assert.True(this.Cube("Cube1").isJointActive);
-		Assert.False(this.O("Cube1").rigidbody.useGravity);
+		Assert.False(this.Named("Cube1").rigidbody.useGravity);
 	}
 
 	[Fact]
@@ -202,7 +202,7 @@ public class JobTests {
 	[Fact]
 	public void CameraClosesDeltaTimeOfTheGapEachFrame() {
 		this.Play("");
-		Assert.Equal("(0.00, 4.92, -7.84)", this.O("Camera").transform.position.ToString());
+		Assert.Equal("(0.00, 4.92, -7.84)", this.Named("Camera").transform.position.ToString());
 	}
 
 	[Theory]
@@ -211,16 +211,16 @@ public class JobTests {
 	[InlineData("Root")]
 	public void FadeTurnsLayers0And12And13TranslucentUntilTheyLeave(string name) {
 		this.Play("Fade+" + name);
-		Assert.Equal(0.1f, this.O(name).renderer.material.color.a);
+		Assert.Equal(0.1f, this.Named(name).renderer.material.color.a);
 		this.Play("Fade-" + name);
-		Assert.Equal(1f, this.O(name).renderer.material.color.a);
+		Assert.Equal(1f, this.Named(name).renderer.material.color.a);
 	}
 
 	[Fact]
 	public void FadeLeavesOtherLayersAlone() {
-		this.O("Wall").layer = 9;
+		this.Named("Wall").layer = 9;
 		this.Play("Fade+Wall");
-		Assert.Equal(1f, this.O("Wall").renderer.material.color.a);
+		Assert.Equal(1f, this.Named("Wall").renderer.material.color.a);
 	}
 
 	[Fact]
